@@ -188,7 +188,15 @@ public class DamageController : MonoBehaviour
         {
             Destroy(collision.gameObject);
 
-            if(collision.gameObject.tag == "Hostile")
+            BossController boss = collision.gameObject.GetComponent<BossController>();
+
+            if (boss != null)
+            {
+                boss.Kill(collision.transform);
+                killAudio.Play();
+                scoreController.updateScore(playerIndex, "bossKill");
+            }
+            else if(collision.gameObject.tag == "Hostile")
             {
                 // Uses the EnnemyController found in Start, not the one hit, to spawn the loot at
                 // the hit transform.

@@ -29,8 +29,8 @@ public class GameController : MonoBehaviour
         // Resets time scale in case an earlier scene was left paused.
         Time.timeScale = 1;
 
-        player1 = GameObject.Find("Player1");
-        player2 = GameObject.Find("Player2");
+        player1 = GameObject.Find("Player_1");
+        player2 = GameObject.Find("Player_2");
 
         scoreController = GameObject.Find("GameController").GetComponent<ScoreController>();
     }

@@ -54,6 +54,11 @@ public class PlayerController : MonoBehaviour
 
         currentHealth = health.MyCurrentValue;
 
+        if (currentHealth <= 0)
+        {
+            killPlayer();
+        }
+
         if (isAttacking == true)
         {
             // The attack sound plays when the window ends, not when it starts.
