@@ -91,6 +91,7 @@ public partial class Host
             return;
         }
         button.Value(value);
+        Engine.StartAll();
     }
 
     private static string Path(GameObject gameObject)

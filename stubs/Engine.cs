@@ -76,7 +76,11 @@ namespace UnityEngine
             }
         }
 
-        private static void StartAll()
+        /// <summary>
+        /// Starts each shown script that has not started yet, as at the end of a frame; the host
+        /// calls it after each click too.
+        /// </summary>
+        public static void StartAll()
         {
             List<GameObject> shown;
             while ((shown = Shown().Where(o => o.components.OfType<MonoBehaviour>().Any(b => !b.started)).ToList()).Count > 0)
