@@ -106,9 +106,10 @@ public partial class Host
         foreach (GameObject shown in Engine.Shown())
         {
             Vector2 at = shown.transform.position;
-            if (shown.GetComponent<PlayerController>() is PlayerController player)
+            if (shown.GetComponent<DamageController>() is DamageController player)
             {
-                Console.WriteLine($"{shown.name} at {at} health {player.currentHealth}/{player.maxHealth}");
+                Stat health = healths[player.playerIndex];
+                Console.WriteLine($"{shown.name} at {at} health {health.MyCurrentValue}/{health.MyMaxValue}");
             }
             else if (shown.GetComponent<EntityHealth>() is EntityHealth health && shown.tag == "Hostile")
             {

@@ -12,6 +12,7 @@ public partial class Host
 {
     private GameObject[] popups;
     private Text[] popupTexts;
+    private Stat[] healths;
 
     private void BuildMenu()
     {
@@ -42,12 +43,12 @@ public partial class Host
         GameObject boss = GameObject.Prefab("Boss");
         boss.tag = "Hostile";
         BossController bossController = boss.AddComponent<BossController>();
-        bossController.type = "boss";
         bossController.loot = healLoot;
         bossController.lootRegenAmount = 3;
         boss.AddComponent<BossWeapon>();
-        boss.AddComponent<CapsuleCollider2D>().isTrigger = true;
-        boss.GetComponent<CapsuleCollider2D>().size = new Vector2(2, 2);
+        CapsuleCollider2D weapon = boss.AddComponent<CapsuleCollider2D>();
+        weapon.isTrigger = true;
+        weapon.size = new Vector2(2, 2);
         boss.AddComponent<EntityHealth>().entityHealth = 5;
         boss.AddComponent<Animator>();
         GameObject tombstone = Prefab("Tombstone", "Tombstone", 0.8f);
@@ -108,6 +109,7 @@ public partial class Host
         GameObject[] players = new GameObject[2];
         popups = new GameObject[2];
         popupTexts = new Text[2];
+        healths = new Stat[2];
         GameObject[,] speech = new GameObject[3, 2];
         AudioSource[] sounds = { Sound("Attack"), Sound("Break"), Sound("Hurt"), Sound("Kill") };
         for (int id = 0; id < 2; id++)
@@ -126,7 +128,7 @@ public partial class Host
 
             GameObject healthBar = Make("Health_" + n, hud);
             healthBar.AddComponent<Image>();
-            Stat health = healthBar.AddComponent<Stat>();
+            Stat health = healths[id] = healthBar.AddComponent<Stat>();
             GameObject popup = popups[id] = Panel("Popup_" + n, hud, false);
             Text popupText = popupTexts[id] = Label("PopupText_" + n, popup);
 

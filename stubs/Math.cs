@@ -133,7 +133,8 @@ namespace UnityEngine
 
         public static void InitState(int seed) => generator = new System.Random(seed);
 
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
+        /// <summary>Both ends included.</summary>
+        public static float Range(float min, float max) => min + (float)(generator.Next() / (double)(int.MaxValue - 1)) * (max - min);
 
         /// <summary>max excluded; equal ends give min.</summary>
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
