@@ -9,7 +9,7 @@ public class Timer : MonoBehaviour
     /// Match length in seconds.
     /// </summary>
     public float matchLength = 300f;
-    public float timeLeft;
+    private float timeLeft;
 
     private bool ended;
     private GameController gameController;
