@@ -123,7 +123,7 @@ namespace UnityEngine
             Broadcast("Update");
             foreach (Coroutine coroutine in coroutines.ToList())
             {
-                if (coroutine.owner.gameObject.removed || destroyed.Contains(coroutine.owner.gameObject))
+                if (coroutine.owner.gameObject.removed)
                 {
                     coroutines.Remove(coroutine);
                 }
