@@ -192,7 +192,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Bodies move (a MovePosition target, else velocity slowed by drag), then each pair of
-        /// colliders of two objects that begin to overlap tells both objects' scripts.
+        /// colliders of two objects that begin to overlap tells both objects' scripts, the touched
+        /// object before the trigger's.
         /// </summary>
         private static class Physics
         {
@@ -224,8 +225,10 @@ namespace UnityEngine
                 touching = now;
                 foreach ((Collider2D a, Collider2D b) in begun)
                 {
-                    Touch(a, b);
-                    Touch(b, a);
+                    // A collider that a trigger touches hears it before the trigger's own object.
+                    (Collider2D first, Collider2D second) = a.isTrigger && !b.isTrigger ? (b, a) : (a, b);
+                    Touch(first, second);
+                    Touch(second, first);
                 }
             }
 

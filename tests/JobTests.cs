@@ -97,7 +97,7 @@ public class JobTests : GameTest
         Assert.Equal(health + 1, Get<PlayerController>("Player_1").currentHealth);
     }
 
-    /// <summary>Player 1 walks south until the enemy comes, takes its hit, and kills it.</summary>
+    /// <summary>Player 1 walks south until the enemy comes, takes its hit, knocks it back, and kills it.</summary>
     private void KillEnemy()
     {
         Play();
@@ -105,7 +105,10 @@ public class JobTests : GameTest
         RunUntil(() => Get<PlayerController>("Player_1").currentHealth < 3);
         EnnemyController enemy = Object.FindObjectOfType<EnnemyController>();
         RunUntil(() => Vector3.Distance(enemy.transform.position, At("Player_1")) < 1.2f);
+        float before = Vector3.Distance(enemy.transform.position, At("Player_1"));
         Attack();
+        Assert.Equal(1, enemy.GetComponent<EntityHealth>().entityHealth);
+        Assert.True(Vector3.Distance(enemy.transform.position, At("Player_1")) > before);
         RunUntil(() => Vector3.Distance(enemy.transform.position, At("Player_1")) < 1.2f);
         Attack();
     }
