@@ -103,8 +103,8 @@ public class BossController : MonoBehaviour
             attackTime = 5f;
         }
 
-        // Uses the squared distance from the world origin as speed, not the boss's movement speed.
-        animator.SetFloat("speed", transform.position.sqrMagnitude);
+        // The distance moved this frame, from the position taken at the top of Update; 0 standing still.
+        animator.SetFloat("speed", (transform.position - position).magnitude);
     }
 
     public void FollowPlayer()

@@ -198,8 +198,8 @@ public class DamageController : MonoBehaviour
             }
             else if(collision.gameObject.tag == "Hostile")
             {
-                // Uses the EnnemyController found in Start, not the one hit, to spawn the loot at
-                // the hit transform.
+                // The EnnemyController hit spawns its own loot at its transform.
+                EnnemyController ennemy = collision.gameObject.GetComponent<EnnemyController>();
                 ennemy.Kill(collision.transform);
                 killAudio.Play();
                 scoreController.updateScore(playerIndex, "meleeKill");

@@ -103,9 +103,10 @@ public class EnnemyController : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // Uses the player found in the last Update, so it throws if a trigger fires before the
-        // first Update has run.
-        if (player.isAttacking && health.entityHealth > damageCtrl.playerDamage)
+        // Uses the player whose trigger touched, so only that player's attack and damage count.
+        PlayerController player = other.gameObject.GetComponent<PlayerController>();
+        DamageController damageCtrl = other.gameObject.GetComponent<DamageController>();
+        if (player != null && player.isAttacking && health.entityHealth > damageCtrl.playerDamage)
         {
             Vector2 distance = transform.position - other.transform.position;
             // Doubling the offset pushes the enemy out to three times its distance from the

@@ -96,16 +96,16 @@ public class O1Controller : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Compares the signed x and y offsets from the opening position, each against 0.5 units,
-        // on every frame.
+        // Compares the size of the x and y offsets from the opening position, each against 0.5
+        // units, on every frame.
         Vector2 movement_1 = rb_1.position - lastPos_1;
-        if (movement_1.x > threshold || movement_1.y > threshold)
+        if (Mathf.Abs(movement_1.x) > threshold || Mathf.Abs(movement_1.y) > threshold)
         {
             Oldman1Inventory_1.SetActive(false);
         }
 
         Vector2 movement_2 = rb_2.position - lastPos_2;
-        if (movement_2.x > threshold || movement_2.y > threshold)
+        if (Mathf.Abs(movement_2.x) > threshold || Mathf.Abs(movement_2.y) > threshold)
         {
             Oldman1Inventory_2.SetActive(false);
         }

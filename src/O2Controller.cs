@@ -73,15 +73,15 @@ public class O2Controller : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// Closes the menu once the x or y offset from the opening spot exceeds 0.5.
+		// Closes the menu once the x or y offset from the opening spot exceeds 0.5 either way.
 		Vector2 movement_1 = rb_1.position - lastPos_1;
-		if (movement_1.x > threshold || movement_1.y > threshold)
+		if (Mathf.Abs(movement_1.x) > threshold || Mathf.Abs(movement_1.y) > threshold)
 		{
 			Oldman2Inventory_1.SetActive(false);
 		}
 
 		Vector2 movement_2 = rb_2.position - lastPos_2;
-		if (movement_2.x > threshold || movement_2.y > threshold)
+		if (Mathf.Abs(movement_2.x) > threshold || Mathf.Abs(movement_2.y) > threshold)
 		{
 			Oldman2Inventory_2.SetActive(false);
 		}

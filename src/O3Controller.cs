@@ -73,15 +73,15 @@ public class O3Controller : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// More than 0.5 units of x or y offset from the opening spot closes that player's menu.
+		// More than 0.5 units of x or y offset, either way, from the opening spot closes that player's menu.
 		Vector2 movement_1 = rb_1.position - lastPos_1;
-		if (movement_1.x > threshold || movement_1.y > threshold)
+		if (Mathf.Abs(movement_1.x) > threshold || Mathf.Abs(movement_1.y) > threshold)
 		{
 			Oldman3Inventory_1.SetActive(false);
 		}
 
 		Vector2 movement_2 = rb_2.position - lastPos_2;
-		if (movement_2.x > threshold || movement_2.y > threshold)
+		if (Mathf.Abs(movement_2.x) > threshold || Mathf.Abs(movement_2.y) > threshold)
 		{
 			Oldman3Inventory_2.SetActive(false);
 		}

@@ -84,6 +84,12 @@ public class JobTests : GameTest
         Assert.Null(Object.FindObjectOfType<EnnemyController>());
         Assert.Single(GameObject.FindGameObjectsWithTag("Heal"));
         Assert.Equal("20", Text("Score_1"));
+
+        Key("I", 2);
+        GameObject spawned = Object.Instantiate(Get<RandomSpawning>("EnemySpawnPoint").Enemy, At("Player_1") + new Vector3(0, -2, 0), Quaternion.identity);
+        spawned.GetComponent<EnnemyController>().lootRegenAmount = 2;
+        Kill(spawned.GetComponent<EnnemyController>());
+        Assert.Equal(new[] { 1f, 2f }, GameObject.FindGameObjectsWithTag("Heal").Select(loot => loot.GetComponent<HealLoot>().regenValue).OrderBy(regen => regen));
     }
 
     [Fact]
@@ -103,7 +109,12 @@ public class JobTests : GameTest
         Play();
         Walk(1, 0.2f, -1, 70);
         RunUntil(() => Get<PlayerController>("Player_1").currentHealth < 3);
-        EnnemyController enemy = Object.FindObjectOfType<EnnemyController>();
+        Kill(Object.FindObjectOfType<EnnemyController>());
+    }
+
+    /// <summary>Waits for the enemy to come, knocks it back with the first hit, and kills it with the second.</summary>
+    private void Kill(EnnemyController enemy)
+    {
         RunUntil(() => Vector3.Distance(enemy.transform.position, At("Player_1")) < 1.2f);
         float before = Vector3.Distance(enemy.transform.position, At("Player_1"));
         Attack();

@@ -115,6 +115,25 @@ public class ShopTests : GameTest
         Assert.False(Shown("Shop3_2"));
     }
 
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    public void Shop_ClosesWhenItsPlayerWalksOffLeftOrDown(int shop)
+    {
+        Play();
+        OpenShop(shop);
+        Walk(1, -1, 0, 10);
+        Assert.False(Shown($"Shop{shop}_1"));
+
+        Walk(1, 1, 0, 10);
+        Do("press 1 Interact", "run 1");
+        Assert.True(Shown($"Shop{shop}_1"));
+        Walk(1, 0, -1, 10);
+
+        Assert.False(Shown($"Shop{shop}_1"));
+    }
+
     [Fact]
     public void Sell_WithNothingCarriedTellsAtEachShopkeeper()
     {
