@@ -18,7 +18,6 @@ public class DamageController : MonoBehaviour
     private PlayerController player;
     private EntityHealth obstacle;
     private OreCounter oreCounter;
-    private EnnemyController ennemy;
     private ScoreController scoreController;
 
     public GameObject breakAnimation;
@@ -41,7 +40,6 @@ public class DamageController : MonoBehaviour
     void Start()
     {
         player = GetComponent<PlayerController>();
-        ennemy = FindObjectOfType<EnnemyController>();
         obstacle = FindObjectOfType<EntityHealth>();
         oreCounter = GetComponent<OreCounter>();
         playerSprite = GetComponent<SpriteRenderer>();

@@ -23,7 +23,6 @@ public class EnnemyController : MonoBehaviour
     private float minRange;
 
     private PlayerController player;
-    private DamageController damageCtrl;
 
     private EntityHealth health;
 
@@ -39,7 +38,6 @@ public class EnnemyController : MonoBehaviour
     {
          myAnim = GetComponent<Animator>();
          health = GetComponent<EntityHealth>();
-         damageCtrl = FindObjectOfType<DamageController>();
     }
 
     private void Update()

@@ -86,9 +86,9 @@ public class JobTests : GameTest
         Assert.Equal("20", Text("Score_1"));
 
         Key("I", 2);
-        GameObject spawned = Object.Instantiate(Get<RandomSpawning>("EnemySpawnPoint").Enemy, At("Player_1") + new Vector3(0, -2, 0), Quaternion.identity);
-        spawned.GetComponent<EnnemyController>().lootRegenAmount = 2;
-        Kill(spawned.GetComponent<EnnemyController>());
+        EnnemyController spawned = Object.Instantiate(Get<RandomSpawning>("EnemySpawnPoint").Enemy, At("Player_1") + new Vector3(0, -2, 0), Quaternion.identity).GetComponent<EnnemyController>();
+        spawned.lootRegenAmount = 2;
+        Kill(spawned);
         Assert.Equal(new[] { 1f, 2f }, GameObject.FindGameObjectsWithTag("Heal").Select(loot => loot.GetComponent<HealLoot>().regenValue).OrderBy(regen => regen));
     }
 
