@@ -42,11 +42,7 @@ public class EnnemyController : MonoBehaviour
 
     private void Update()
     {
-        for (int i = 0; i < 1; i++)
-        {
-            transform.position = new Vector2(transform.position.x, transform.position.y);
-        }
-
+        transform.position = new Vector2(transform.position.x, transform.position.y);
 
         Vector3 position = this.transform.position;
         // Re-sorts every "Player"-tagged object each frame; squared distance orders the same as
