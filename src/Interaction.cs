@@ -32,11 +32,6 @@ public class Interaction : MonoBehaviour
         oldman1controller = FindObjectOfType<O1Controller>();
         oldman2controller = FindObjectOfType<O2Controller>();
         oldman3controller = FindObjectOfType<O3Controller>();
-
-        // These locals are never used after being computed.
-        Vector2 Oldman1V = Oldman1.transform.position;
-        Vector2 Oldman2V = Oldman2.transform.position;
-        Vector2 Oldman3V = Oldman3.transform.position;
 }
 
     // Update is called once per frame
