@@ -14,11 +14,11 @@ public class MoneyController : MonoBehaviour
     {
         money += value;
         
-        moneyCountText.text = money.ToString() + " $"; ;
+        moneyCountText.text = money.ToString() + " $";
     }
 
     private void Update()
     {
-        moneyCountText.text = money.ToString() + " $"; ;
+        moneyCountText.text = money.ToString() + " $";
     }
 }
