@@ -13,14 +13,12 @@ public class RandomBossSpawning : MonoBehaviour
     void Start()
     {
         var spawnPoints = GameObject.FindGameObjectsWithTag("BossSpawnPoint");
-        int count = 0;
 
         foreach (var point in spawnPoints)
         {
             int randomEnemyCount = 1;
             for (int i = 0; i < randomEnemyCount; i++)
             {
-                count++;
                 // Each axis is offset by a value in [-SpawnArea, SpawnArea], so with SpawnArea 1 a
                 // boss lands within a 2-unit cube around the point.
                 var boss = Instantiate(Boss, new Vector3(point.transform.position.x + Random.Range(-SpawnArea, SpawnArea), point.transform.position.y + Random.Range(-SpawnArea, SpawnArea), point.transform.position.z + Random.Range(-SpawnArea, SpawnArea)), Quaternion.identity);

@@ -14,7 +14,6 @@ public class RandomSpawning : MonoBehaviour
     void Start()
     {
         var spawnPoints = GameObject.FindGameObjectsWithTag("EnemySpawnPoint");
-        int count = 0;
 
         foreach (var point in spawnPoints)
         {
@@ -23,8 +22,7 @@ public class RandomSpawning : MonoBehaviour
             int randomEnemyCount = Random.Range(minEnemies, maxEnemies);
             for (int i = 0; i < randomEnemyCount; i++)
             {
-                count++;
-                var enemy = Instantiate(Enemy, new Vector3(point.transform.position.x + Random.Range(-SpawnArea, SpawnArea), point.transform.position.y + Random.Range(-SpawnArea, SpawnArea), point.transform.position.z + Random.Range(-SpawnArea, SpawnArea)), Quaternion.identity);
+                Instantiate(Enemy, new Vector3(point.transform.position.x + Random.Range(-SpawnArea, SpawnArea), point.transform.position.y + Random.Range(-SpawnArea, SpawnArea), point.transform.position.z + Random.Range(-SpawnArea, SpawnArea)), Quaternion.identity);
             }
         }
     }
