@@ -57,7 +57,7 @@ public class SellShards : MonoBehaviour {
 			shardCount_1.oreRare = 0;
 			Debug.Log("Shards sold!");
 			// The popup follows a sale of 0, which has already been applied to money and score.
-			if(shards_1 <= 0) StartCoroutine(popupNotEnoughMoney1());
+			if(shards_1 <= 0) StartCoroutine(popupNothingToSell1());
 		}
 
 		if (id == 1)
@@ -71,11 +71,11 @@ public class SellShards : MonoBehaviour {
 			shardCount_2.oreNormal = 0;
 			shardCount_2.oreRare = 0;
 			Debug.Log("Shards sold!");
-			if(shards_2 <= 0) StartCoroutine(popupNotEnoughMoney2());
+			if(shards_2 <= 0) StartCoroutine(popupNothingToSell2());
 		}
 	}
 
-	IEnumerator popupNotEnoughMoney1()
+	IEnumerator popupNothingToSell1()
 	{
 		alertPopupText1.text = "Vous n'avez rien à vendre !";
 		alertPopup1.SetActive(true);
@@ -84,7 +84,7 @@ public class SellShards : MonoBehaviour {
 		alertPopupText1.text = "";
 	}
 
-	IEnumerator popupNotEnoughMoney2()
+	IEnumerator popupNothingToSell2()
 	{
 		alertPopupText2.text = "Vous n'avez rien à vendre !";
 		alertPopup2.SetActive(true);

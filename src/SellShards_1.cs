@@ -62,7 +62,7 @@ public class SellShards_1 : MonoBehaviour {
 			Debug.Log("Shards sold!");
 			// Money and score are still updated when there was nothing to sell, with a value of 0.
 			// The popup only reports it.
-			if(shards_1 <= 0) StartCoroutine(popupNotEnoughMoney1());
+			if(shards_1 <= 0) StartCoroutine(popupNothingToSell1());
 		}
 
 		if (id == 1)
@@ -76,14 +76,14 @@ public class SellShards_1 : MonoBehaviour {
 			shardCount_2.oreNormal = 0;
 			shardCount_2.oreRare = 0;
 			Debug.Log("Shards sold!");
-			if(shards_2 <= 0) StartCoroutine(popupNotEnoughMoney2());
+			if(shards_2 <= 0) StartCoroutine(popupNothingToSell2());
 		}
 	}
 
 	/// <summary>
 	/// Shows the message for 2 seconds, then hides it and clears the text.
 	/// </summary>
-	IEnumerator popupNotEnoughMoney1()
+	IEnumerator popupNothingToSell1()
 	{
 		alertPopupText1.text = "Vous n'avez rien à vendre !";
 		alertPopup1.SetActive(true);
@@ -92,7 +92,7 @@ public class SellShards_1 : MonoBehaviour {
 		alertPopupText1.text = "";
 	}
 
-	IEnumerator popupNotEnoughMoney2()
+	IEnumerator popupNothingToSell2()
 	{
 		alertPopupText2.text = "Vous n'avez rien à vendre !";
 		alertPopup2.SetActive(true);

@@ -59,7 +59,7 @@ public class SellShards_2 : MonoBehaviour {
 			Debug.Log("Shards sold!");
 			// Selling an empty bag still calls UpdateMoney and updateScore with 0, then shows the
 			// popup.
-			if(shards_1 <= 0) StartCoroutine(popupNotEnoughMoney1());
+			if(shards_1 <= 0) StartCoroutine(popupNothingToSell1());
 		}
 
 		if (id == 1)
@@ -73,11 +73,11 @@ public class SellShards_2 : MonoBehaviour {
 			shardCount_2.oreNormal = 0;
 			shardCount_2.oreRare = 0;
 			Debug.Log("Shards sold!");
-			if(shards_2 <= 0) StartCoroutine(popupNotEnoughMoney2());
+			if(shards_2 <= 0) StartCoroutine(popupNothingToSell2());
 		}
 	}
 
-	IEnumerator popupNotEnoughMoney1()
+	IEnumerator popupNothingToSell1()
 	{
 		alertPopupText1.text = "Vous n'avez rien à vendre !";
 		alertPopup1.SetActive(true);
@@ -86,7 +86,7 @@ public class SellShards_2 : MonoBehaviour {
 		alertPopupText1.text = "";
 	}
 
-	IEnumerator popupNotEnoughMoney2()
+	IEnumerator popupNothingToSell2()
 	{
 		alertPopupText2.text = "Vous n'avez rien à vendre !";
 		alertPopup2.SetActive(true);
